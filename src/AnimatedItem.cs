@@ -23,6 +23,7 @@ public class AnimatedItem : Item
 	}
     public override void OnPickUpItem()
     {
+        picked = true;
         itemToMove.gameObject.SetActive(true);
         // The item rises to 1.2 units over 0.5 s, then the sounds and first effect play;
         // completion waits one fireextingui clip length.

@@ -26,6 +26,7 @@ public class DropedItem : Item
     }
     public override void OnPickUpItem()
     {
+        picked = true;
         itemToMove.gameObject.SetActive(true);
         // Moves the item to its local origin in 0.5 s, hides the effect and completes with no
         // extra delay.
