@@ -146,7 +146,6 @@ public static class Game
         var exit = Ui("ExitDialog", g.transform, false);
         Button("Exit", menu.rectTransform, () => exit.gameObject.SetActive(true));
         Button("Yes", exit, menu.Onyesclick);
-        Button("No", exit, () => exit.gameObject.SetActive(false));
         var net = Obj("Internet").AddComponent<NoInternetConnection>();
         net.nointernetDialog = Ui("NoInternetDialog", net.transform, false);
         Button("Quit", net.nointernetDialog, net.Quit_button_click);

@@ -154,7 +154,7 @@ namespace UnityEngine
         static readonly Dictionary<string, int> values = new Dictionary<string, int>();
         public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out var v) ? v : defaultValue;
         public static void SetInt(string key, int value) => values[key] = value;
-        public static void DeleteAll() => values.Clear();
+        internal static void Clear() => values.Clear();
     }
 
     public enum RuntimePlatform { OSXEditor, Android }
@@ -201,7 +201,7 @@ namespace UnityEngine
         /// <summary>The objects active in the loaded scenes.</summary>
         public static List<GameObject> Active() => objects.Where(g => g.activeInHierarchy).ToList();
 
-        /// <summary>Destroys every object, kept ones too, and sets the clock back.</summary>
+        /// <summary>A new run: destroys every object, kept ones too, forgets PlayerPrefs and sets the clock back.</summary>
         public static void Reset()
         {
             foreach (var g in objects) g.destroyed = true;
@@ -210,6 +210,7 @@ namespace UnityEngine
             invokes.Clear();
             next = null;
             loading = null;
+            PlayerPrefs.Clear();
             Time.time = 0;
             Time.timeScale = 1;
         }

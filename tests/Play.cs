@@ -15,9 +15,9 @@ static class Play
     /// <summary>A new start on the main menu with the given progress saved (0: nothing saved).</summary>
     public static string New(int levels = 0)
     {
-        PlayerPrefs.DeleteAll();
+        var printed = Printed(Game.Start);
         if (levels > 0) PlayerPrefs.SetInt("levels", levels);
-        return Printed(Game.Start);
+        return printed;
     }
 
     /// <summary>Opens a level (0-based) from the main menu, through level selection and the briefing.</summary>
