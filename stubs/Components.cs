@@ -19,7 +19,7 @@ namespace UnityEngine
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
         {
             hitInfo = default;
-            foreach (var c in Engine.Active().SelectMany(g => g.components).OfType<Collider>())
+            foreach (var c in Engine.Components<Collider>())
             {
                 float t = c.Enter(origin, direction.normalized);
                 if (t >= 0 && t <= maxDistance && (hitInfo.collider == null || t < hitInfo.distance))

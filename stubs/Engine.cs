@@ -23,7 +23,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object => (T)(Object)Engine.Clone((GameObject)(Object)original);
         public static void Destroy(Object obj) => Engine.Remove((GameObject)obj);
         public static void DontDestroyOnLoad(Object target) => Engine.Root((GameObject)target).kept = true;
-        public static T FindObjectOfType<T>() where T : Object => Engine.Active().SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => Engine.Components<T>().FirstOrDefault();
     }
 
     public class GameObject : Object
@@ -201,6 +201,8 @@ namespace UnityEngine
         /// <summary>The objects active in the loaded scenes.</summary>
         public static List<GameObject> Active() => objects.Where(g => g.activeInHierarchy).ToList();
 
+        internal static List<T> Components<T>() => Active().SelectMany(g => g.components).OfType<T>().ToList();
+
         /// <summary>A new run: destroys every object, kept ones too, forgets PlayerPrefs and sets the clock back.</summary>
         public static void Reset()
         {
@@ -221,7 +223,7 @@ namespace UnityEngine
             frame++;
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
-            var behaviours = Active().SelectMany(g => g.components).OfType<Behaviour>().ToList();
+            var behaviours = Components<Behaviour>();
             foreach (var b in behaviours)
                 if (!b.started && b.enabled && b.gameObject.activeInHierarchy)
                 {
@@ -251,11 +253,7 @@ namespace UnityEngine
         static void Load(int index)
         {
             next = null;
-            foreach (var g in objects.Where(g => !Root(g).kept).ToList())
-            {
-                g.destroyed = true;
-                objects.Remove(g);
-            }
+            foreach (var g in objects.Where(g => g.transform.parent == null && !g.kept).ToList()) Remove(g);
             var (name, build) = SceneManager.scenes[index];
             scene = new Scene { buildIndex = index, name = name };
             building = true;
@@ -268,7 +266,7 @@ namespace UnityEngine
         // Awake for each behaviour that is active and not yet awoken.
         internal static void Wake()
         {
-            foreach (var b in Active().SelectMany(g => g.components).OfType<Behaviour>().ToList())
+            foreach (var b in Components<Behaviour>())
                 if (!b.awoken && b.gameObject.activeInHierarchy)
                 {
                     b.awoken = true;
