@@ -29,8 +29,8 @@ public class CampFire : Mission
 	public override void ShowNextTask()
 	{
         totalTasks--;
-        // totalHelps indexes helps and advances once per completed task.
-        if(totalHelps <= helps.Length)
+        // totalHelps indexes helps and advances once per completed task, up to the last entry.
+        if(totalHelps < helps.Length - 1)
         {
             totalHelps++;
         }

@@ -32,7 +32,7 @@ public abstract class Mission : MonoBehaviour
         // Moves the player 2.5 units from the target, along the line from the target to the
         // player.
         Vector3 vectorToPlayer =( transform.position - target.transform.position).normalized * playerOffset;
-        vectorToPlayer.y = transform.position.y;
+        vectorToPlayer.y = transform.position.y - target.transform.position.y;
         transform.position = vectorToPlayer+ target.transform.position;
 
         Vector3 newRot = target.position - fc.transform.position;

@@ -18,11 +18,8 @@ public class UIManager : MonoBehaviour
     public Button pickButton;
     public Button nextButton;
     public TextMeshProUGUI missionHelper;
-    /// <summary>
-    /// Door and pick handlers share this one action, so whichever registered last is the one
-    /// invoked by either button.
-    /// </summary>
     UnityAction actionlisterner;
+    UnityAction pickActionlisterner;
     AudioSource audiosource;
 
     public RectTransform gamePauseDialog;
@@ -80,7 +77,7 @@ public class UIManager : MonoBehaviour
 
     public void Pickable_function_Handler(UnityAction doorAction, bool activate)
     {
-        actionlisterner = doorAction;
+        pickActionlisterner = doorAction;
         pickButton.gameObject.SetActive(activate);
     }
 
@@ -95,9 +92,9 @@ public class UIManager : MonoBehaviour
 
     public void Pick_button_Handler()
     {
-        if (actionlisterner != null)
+        if (pickActionlisterner != null)
         {
-            actionlisterner();
+            pickActionlisterner();
         }
         // The pick button hides itself after one use even when no action is registered.
         pickButton.gameObject.SetActive(false);

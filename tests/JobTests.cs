@@ -88,6 +88,10 @@ public class JobTests
         Assert.True(ui.doorButton.gameObject.activeSelf);
         Run("goto Spawn0");
         Assert.False(ui.doorButton.gameObject.activeSelf);
+        Run("goto Wood");
+        ui.Door_function_Handler(Find("Door0").GetComponent<DoorState>().PerformDoorAction, false);
+        Run("click Pick");
+        Assert.True(Find("Wood").GetComponent<Item>().picked);
     }
 
     [Fact]
