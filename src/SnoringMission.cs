@@ -1,6 +1,4 @@
-using System;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 
 public class SnoringMission : Mission
@@ -10,7 +8,7 @@ public class SnoringMission : Mission
 		base.Start();
 		this.HelpNeeded();
 		this.itemsToPick[this.currentTask].taskAssigned = true;
-		this.itemsToPick[this.currentTask].OnCompletion = (UnityAction)Delegate.Combine(this.itemsToPick[this.currentTask].OnCompletion, new UnityAction(this.ShowNextTask));
+		this.itemsToPick[this.currentTask].OnCompletion += this.ShowNextTask;
 	}
 
 	private void Update()
@@ -37,7 +35,7 @@ public class SnoringMission : Mission
 		this.itemsToPick[this.currentTask].taskAssigned = true;
 		((DropedItem)this.itemsToPick[this.currentTask]).Activate_Effect();
 		this.HelpNeeded();
-		this.itemsToPick[this.currentTask].OnCompletion = (UnityAction)Delegate.Combine(this.itemsToPick[this.currentTask].OnCompletion, new UnityAction(this.ShowNextTask));
+		this.itemsToPick[this.currentTask].OnCompletion += this.ShowNextTask;
 	}
 
 	private void HelpNeeded()
@@ -48,7 +46,7 @@ public class SnoringMission : Mission
 	private void PlayAnimation()
 	{
 		// A SleepingNeighbor must exist in the scene.
-		UnityEngine.Object.FindObjectOfType<SleepingNeighbor>().PlayAnimation();
+		FindObjectOfType<SleepingNeighbor>().PlayAnimation();
 	}
 
 	public string[] helps;

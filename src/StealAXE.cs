@@ -1,6 +1,4 @@
-using System;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 
 public class StealAXE : Mission
@@ -11,14 +9,14 @@ public class StealAXE : Mission
 		// base.Start runs.
 		if (LevelManager.levelNo >= 3)
 		{
-			this.itemsToPick = UnityEngine.Object.FindObjectOfType<MissionBrief>().itemspermission;
+			this.itemsToPick = FindObjectOfType<MissionBrief>().itemspermission;
 			this.totalTasks = this.itemsToPick.Length;
 		}
 		base.Start();
 		// The helps array needs at least one entry.
 		this.SetUpHelp(this.helps[this.currentTask]);
 		this.itemsToPick[this.currentTask].taskAssigned = true;
-		this.itemsToPick[this.currentTask].OnCompletion = (UnityAction)Delegate.Combine(this.itemsToPick[this.currentTask].OnCompletion, new UnityAction(this.ShowNextTask));
+		this.itemsToPick[this.currentTask].OnCompletion += this.ShowNextTask;
 	}
 
 	public override void ShowNextTask()
@@ -34,7 +32,7 @@ public class StealAXE : Mission
 		// The next item is switched on only when its turn comes.
 		this.itemsToPick[this.currentTask].gameObject.SetActive(true);
 		// Each completed pickup advances the chain by one item.
-		this.itemsToPick[this.currentTask].OnCompletion = (UnityAction)Delegate.Combine(this.itemsToPick[this.currentTask].OnCompletion, new UnityAction(this.ShowNextTask));
+		this.itemsToPick[this.currentTask].OnCompletion += this.ShowNextTask;
 	}
 
 	public void GameOverMessage(Transform player)
