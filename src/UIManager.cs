@@ -18,8 +18,8 @@ public class UIManager : MonoBehaviour
     public Button pickButton;
     public Button nextButton;
     public TextMeshProUGUI missionHelper;
-    UnityAction actionlisterner;
-    UnityAction pickActionlisterner;
+    UnityAction doorActionListener;
+    UnityAction pickActionListener;
     AudioSource audiosource;
 
     public RectTransform gamePauseDialog;
@@ -71,30 +71,30 @@ public class UIManager : MonoBehaviour
     }
     public void Door_function_Handler(UnityAction doorAction, bool activate)
     {
-        actionlisterner = doorAction;
+        doorActionListener = doorAction;
         doorButton.gameObject.SetActive(activate);
     }
 
-    public void Pickable_function_Handler(UnityAction doorAction, bool activate)
+    public void Pickable_function_Handler(UnityAction pickAction, bool activate)
     {
-        pickActionlisterner = doorAction;
+        pickActionListener = pickAction;
         pickButton.gameObject.SetActive(activate);
     }
 
     public void Door_button_Handler()
     {
-        if(actionlisterner != null)
+        if(doorActionListener != null)
         {
-            actionlisterner();
+            doorActionListener();
         }
 
     }
 
     public void Pick_button_Handler()
     {
-        if (pickActionlisterner != null)
+        if (pickActionListener != null)
         {
-            pickActionlisterner();
+            pickActionListener();
         }
         // The pick button hides itself after one use even when no action is registered.
         pickButton.gameObject.SetActive(false);
