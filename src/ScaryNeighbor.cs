@@ -24,7 +24,7 @@ public class ScaryNeighbor : MonoBehaviour
 		{
 			this.playerPosition = this.target.position + this.target.up * this.playerHeight;
 		}
-		this.transformPosition = base.transform.position + base.transform.up * this.transformeyeHeight;
+		this.eyePosition = base.transform.position + base.transform.up * this.transformeyeHeight;
 		// The waypoint list must hold at least one entry.
 		this.currentWaypoint = this.waypoints[0];
 		// Patrol starts two seconds after Start. Invoke looks the method up by name, so renaming
@@ -45,7 +45,7 @@ public class ScaryNeighbor : MonoBehaviour
 	{
 		Gizmos.color = Color.red;
 		Gizmos.DrawSphere(this.playerPosition, 0.2f);
-		Gizmos.DrawSphere(this.transformPosition, 0.2f);
+		Gizmos.DrawSphere(this.eyePosition, 0.2f);
 	}
 
 	private IEnumerator DoPetroling()
@@ -55,7 +55,7 @@ public class ScaryNeighbor : MonoBehaviour
 			Vector3 destinationPosition = this.currentWaypoint.position;
 			// The eye point sits 1.5 units above the pivot and is refreshed every frame, so the
 			// range and catch checks follow movement.
-			this.transformPosition = base.transform.position + base.transform.up * this.transformeyeHeight;
+			this.eyePosition = base.transform.position + base.transform.up * this.transformeyeHeight;
 			if (!this.targetDetected && this.target != null)
 			{
 				// Skipped once the player is detected, so targetVisible keeps its last value and
@@ -83,7 +83,7 @@ public class ScaryNeighbor : MonoBehaviour
 				}
 			}
 			// Measured from the eye point, not the feet.
-			if (this.targetDetected && Vector3.Distance(this.transformPosition, this.target.position) < this.playercatchDistance)
+			if (this.targetDetected && Vector3.Distance(this.eyePosition, this.target.position) < this.playercatchDistance)
 			{
 				this.agent.isStopped = true;
 				this.animator.SetBool("Catch", true);
@@ -189,21 +189,21 @@ public class ScaryNeighbor : MonoBehaviour
 
 	private float CanSeeTarget()
 	{
-		Vector3 normalized = (this.target.position - this.transformPosition).normalized;
-		return Vector3.Dot(base.transform.forward, normalized);
+		Vector3 directionToTarget = (this.target.position - this.eyePosition).normalized;
+		return Vector3.Dot(base.transform.forward, directionToTarget);
 	}
 
 	private bool WithintheRange()
 	{
-		return Vector3.Distance(this.transformPosition, this.target.position) < this.playerremainingDistance;
+		return Vector3.Distance(this.eyePosition, this.target.position) < this.playerremainingDistance;
 	}
 
 	private void UpdateYawRotation()
 	{
 		// The caller only calls this with a nonzero desiredVelocity, so LookRotation always gets a
 		// direction.
-		Quaternion b = Quaternion.LookRotation(this.agent.desiredVelocity);
-		base.transform.rotation = Quaternion.Slerp(base.transform.rotation, b, Time.deltaTime * 3f);
+		Quaternion targetRotation = Quaternion.LookRotation(this.agent.desiredVelocity);
+		base.transform.rotation = Quaternion.Slerp(base.transform.rotation, targetRotation, Time.deltaTime * 3f);
 	}
 
 	/// <summary>
@@ -263,7 +263,7 @@ public class ScaryNeighbor : MonoBehaviour
 
 	private Vector3 playerPosition;
 
-	private Vector3 transformPosition;
+	private Vector3 eyePosition;
 
 	public Transform target;
 
