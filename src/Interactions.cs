@@ -28,10 +28,10 @@ public class Interactions : MonoBehaviour{
     // Update is called once per frame
     void Update()
     {
-        CheckThingsClosed();
+        CheckThingsNearby();
     }
 
-    void CheckThingsClosed()
+    void CheckThingsNearby()
     {
         if (Physics.Raycast(transform.position, transform.forward, out hit, raydistance))
         {

@@ -57,12 +57,12 @@ public class LoadingOperation : MonoBehaviour
         int currentIndex = 0;
         textmeshproUI.text = string.Empty;
 
-        string currentObj = messages[currentLevel];
+        string currentMessage = messages[currentLevel];
 
-        while(currentObj.Length>currentIndex)
+        while(currentMessage.Length>currentIndex)
         {
             yield return new WaitForSeconds(0.02f);
-            textmeshproUI.text += currentObj[currentIndex];
+            textmeshproUI.text += currentMessage[currentIndex];
             currentIndex++;
         }
         StartCoroutine(LoadLevelasync());
